@@ -85,7 +85,7 @@ class HTTPControllerScript
 	}
 
 	public static IEnumerator GetListBanner(Action<string> result){
-		string _url = "http://gameserver.example/api/services/listadv";
+		string _url = urlRequest + "/api/services/listadv";
 		Debug.Log (_url);
 		WWWForm _form = new WWWForm ();
 		_form.AddField ("modeid", modeID);
@@ -100,7 +100,7 @@ class HTTPControllerScript
 		www.Dispose ();
 	}
 	public static IEnumerator LogViewBanner(int _typeAction, string _idGame){
-		string _url = "http://gameserver.example/api/services/logadv";
+		string _url = urlRequest + "/api/services/logadv";
 		Debug.Log (_url);
 		WWWForm _form = new WWWForm ();
 		_form.AddField ("modeid", _idGame);

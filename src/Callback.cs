@@ -1,0 +1,2 @@
+//介面進入後的回呼
+public delegate void Callback();

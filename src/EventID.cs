@@ -1,0 +1,4 @@
+//EventDispatcher的事件編號
+public enum EventID
+{
+}
