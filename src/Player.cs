@@ -320,6 +320,7 @@ public class Player : MonoBehaviour
                 if (GameData.SpecialItem_List[i].Score == NextScore)
                 {
                     SpecialItem _NewItem = new SpecialItem();
+                    _NewItem.ID = GameData.SpecialItem_List[i].ID;
                     _NewItem.Score = GameData.SpecialItem_List[i].Score;
                     _NewItem.weight = GameData.SpecialItem_List[i].weight;
                     // The point lists are shared by reference with the GameData entry, not copied.
@@ -435,7 +436,7 @@ public class Player : MonoBehaviour
                 {
                     _weight += NowSpecialItemList[i].weight;
                 }
-                else if (Mathf.Abs(NowBasket.transform.localPosition.x) == 1)
+                else if (Mathf.Abs(NowBasket.transform.localPosition.x) == 2)
                 {
                     _weight += NowSpecialItemList[i].weight;
                 }
