@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads SDK: ads always fill; no network.
+// Stand-in for the Google Mobile Ads SDK: ads always fill, loads on the next frame; no network.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -59,14 +59,17 @@ namespace GoogleMobileAds.Api
 		{
 		}
 
+		// The ad arrives on the next frame, as a real load finishes later.
 		public void LoadAd(AdRequest request)
 		{
-			if (destroyed)
+			UnityEngine.EngineHost.Later(() =>
 			{
-				return;
-			}
-			loaded = true;
-			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+				if (!destroyed)
+				{
+					loaded = true;
+					OnAdLoaded?.Invoke(this, EventArgs.Empty);
+				}
+			});
 		}
 
 		public void Show()
@@ -106,7 +109,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			UnityEngine.EngineHost.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
 		}
 
 		// Nothing is drawn, so showing, hiding and destroying do nothing.
@@ -142,8 +145,11 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			loaded = true;
-			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			UnityEngine.EngineHost.Later(() =>
+			{
+				loaded = true;
+				OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			});
 		}
 
 		public bool IsLoaded()

@@ -1,4 +1,4 @@
-// Stand-in for the ironSource SDK: ads always fill; no network.
+// Stand-in for the ironSource SDK: ads always fill, loads on the next frame; no network.
 using System;
 
 public class IronSource
@@ -14,8 +14,6 @@ public class IronSourceAgent
 {
 	private bool initialized;
 	private bool interstitialReady;
-	// Whether the banner is on screen; nothing is drawn.
-	private bool bannerShown;
 
 	internal IronSourceAgent()
 	{
@@ -34,10 +32,14 @@ public class IronSourceAgent
 	{
 	}
 
+	// Loads finish on the next frame, as a real load finishes later.
 	public void loadInterstitial()
 	{
-		interstitialReady = true;
-		IronSourceEvents.RaiseInterstitialReady();
+		UnityEngine.EngineHost.Later(() =>
+		{
+			interstitialReady = true;
+			IronSourceEvents.RaiseInterstitialReady();
+		});
 	}
 
 	public void showInterstitial()
@@ -53,17 +55,16 @@ public class IronSourceAgent
 
 	public void loadBanner(IronSourceBannerSize size, IronSourceBannerPosition position)
 	{
-		IronSourceEvents.RaiseBannerLoaded();
+		UnityEngine.EngineHost.Later(IronSourceEvents.RaiseBannerLoaded);
 	}
 
+	// Nothing is drawn.
 	public void displayBanner()
 	{
-		bannerShown = true;
 	}
 
 	public void hideBanner()
 	{
-		bannerShown = false;
 	}
 
 	public bool isRewardedVideoAvailable()
