@@ -167,11 +167,17 @@ public static class Scene
         }
     }
 
-    static void Click(string path)
+    // The object at a path such as "Canvas/UI_Setup/Play", or null.
+    public static Transform Find(string path)
     {
         int _cut = path.IndexOf('/');
         GameObject _root = GameObject.All.Find(g => g.transform.parent == null && g.name == (_cut < 0 ? path : path.Substring(0, _cut)));
-        Transform _t = _root == null ? null : _cut < 0 ? _root.transform : _root.transform.Find(path.Substring(_cut + 1));
+        return _root == null ? null : _cut < 0 ? _root.transform : _root.transform.Find(path.Substring(_cut + 1));
+    }
+
+    static void Click(string path)
+    {
+        Transform _t = Find(path);
         Button _button = _t == null ? null : _t.GetComponent<Button>();
         if (_button == null)
         {

@@ -47,23 +47,15 @@ static class Play
         }
     }
 
-    public static GameObject Find(string path)
-    {
-        int _cut = path.IndexOf('/');
-        GameObject _root = GameObject.All.Find(g => g.transform.parent == null && g.name == (_cut < 0 ? path : path.Substring(0, _cut)));
-        Transform _t = _root == null || _cut < 0 ? _root?.transform : _root.transform.Find(path.Substring(_cut + 1));
-        return _t == null ? null : _t.gameObject;
-    }
-
     public static bool Shown(string path)
     {
-        GameObject _go = Find(path);
-        return _go != null && _go.activeInHierarchy;
+        Transform _t = Scene.Find(path);
+        return _t != null && _t.gameObject.activeInHierarchy;
     }
 
     public static string Text(string path)
     {
-        return Find(path).GetComponent<UnityEngine.UI.Text>().text;
+        return Scene.Find(path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
     // Calls a private member of the game, as the engine's messages do.
