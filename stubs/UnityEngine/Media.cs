@@ -10,8 +10,7 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        ARGB4444,
-        RGBA32
+        ARGB4444
     }
 
     // Keeps the PNG bytes it is given; a texture given none encodes as a blank PNG of its size.

@@ -22,11 +22,6 @@ namespace UnityEngine
             return obj is object && !obj.destroyed;
         }
 
-        public static void Destroy(Object obj)
-        {
-            DestroyImmediate(obj);
-        }
-
         public static void DestroyImmediate(Object obj)
         {
             if (!obj)

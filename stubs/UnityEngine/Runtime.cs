@@ -18,9 +18,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        Escape,
-        Space,
-        Return
+        Escape
     }
 
     public enum TouchPhase
