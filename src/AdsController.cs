@@ -271,23 +271,20 @@ public class AdsController : MonoBehaviour {
 			// request.
 			isLoadedInterstitial = false;
 			isShowInterstitial = false;
-			if (AdsFANScript.instance.isLoadedInterstitial)
+			// One interstitial is shown, from the mode's network; in mode 1 FAN goes before Admob.
+			if (_modeId == 1 && AdsFANScript.instance.isLoadedInterstitial)
 			{
 				AdsFANScript.instance.ShowInterstitial();
 			}
-			else if (AdsAdmobScript.instance.isLoadedInterstitial)
+			else if ((_modeId == 0 || _modeId == 1) && AdsAdmobScript.instance.isLoadedInterstitial)
 			{
 				AdsAdmobScript.instance.ShowInterstitial();
 			}
-			if (AdsAdmobScript.instance.isLoadedInterstitial)
-			{
-				AdsAdmobScript.instance.ShowInterstitial();
-			}
-			if (AdsAdxScript.instance.isLoadedInterstitial)
+			else if (_modeId == 2 && AdsAdxScript.instance.isLoadedInterstitial)
 			{
 				AdsAdxScript.instance.ShowInterstitial();
 			}
-			if (AdsIronSourceScript.instance.isLoadedInterstitial)
+			else if (_modeId == 3 && AdsIronSourceScript.instance.isLoadedInterstitial)
 			{
 				AdsIronSourceScript.instance.ShowInterstitial();
 			}

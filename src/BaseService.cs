@@ -157,8 +157,11 @@ public class BaseService : MonoBehaviour {
 			Texture2D _tempTexture = new Texture2D(2, 2, TextureFormat.ARGB4444, false);
 			WWW www = new WWW (_link);
 			yield return www;
-			www.LoadImageIntoTexture(_tempTexture);
-			FileController.SaveTextureToFile (_tempTexture, _dataPath);
+			if (string.IsNullOrEmpty (www.error) && _tempTexture.LoadImage (www.bytes)) {
+				FileController.SaveTextureToFile (_tempTexture, _dataPath);
+			}
+			www.Dispose ();
+			Destroy (_tempTexture);
 		}
 	}
 

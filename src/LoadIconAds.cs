@@ -31,8 +31,12 @@ public class LoadIconAds : MonoBehaviour{
 			}
 			WWW www = new WWW (_link);
 			yield return www;
-			www.LoadImageIntoTexture(_tempTexture);
-			FileController.SaveTextureToFile (_tempTexture, _dataPath);
+			// Only a downloaded image is cached; a failed or non-image answer is fetched again next time.
+			if (string.IsNullOrEmpty (www.error) && _tempTexture.LoadImage (www.bytes)) {
+				FileController.SaveTextureToFile (_tempTexture, _dataPath);
+			}
+			www.Dispose ();
+			Destroy (_tempTexture);
 		}
 	}
 }

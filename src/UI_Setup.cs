@@ -146,10 +146,9 @@ public class UI_Setup : BaseView
             OpenVibrateText.transform.localPosition = new Vector3(-45, 0, 0);
             OpenVibrate_BG.sprite = OpenSprite;
             VibrateButton.transform.DOLocalMove(new Vector3(85, 0, 0), 0.2f);
-            // Unlike OpenMusic, this toggle does not call ConfigLoad.WriteGameData, so the
-            // vibration choice is kept only in GameData.
             GameData.IsOpenVibrate = 1;
         }
+        ConfigLoad.WriteGameData();
     }
     void SwitchLanguge0()
     {

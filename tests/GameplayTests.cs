@@ -148,18 +148,20 @@ public class GameplayTests
     }
 
     [Fact]
-    public void BestScoreSoundAndLanguageComeBackOnTheNextRun()
+    public void BestScoreSoundVibrationAndLanguageComeBackOnTheNextRun()
     {
         string _data = Play.NewFolder();
         Play.NewRun(_data);
         Play.Do(Play.Land, "wait 1.5", Play.Miss, "wait 3");
         Play.Do("click Canvas/UI_Ofen/Setup", "click Canvas/UI_Setup/Music/BG", "click Canvas/UI_Setup/Languge", "click Canvas/UI_Setup/LangugeMain/Languge1");
+        Play.Do("click Canvas/UI_Setup/Vibrate/BG");
         EngineHost.Quit();
 
         GameData.HighScore = 0;
         Play.NewRun(_data);
         Assert.Equal(1, GameData.HighScore);
         Assert.Equal(0, GameData.IsOpenMusic);
+        Assert.Equal(0, GameData.IsOpenVibrate);
         Assert.Equal(1, GameData.Language);
         Play.Do("click Canvas/UI_Ofen/Setup");
         Assert.Equal("關", Play.Text("Canvas/UI_Setup/Music/BG/Open"));

@@ -185,6 +185,13 @@ public class ServiceTests
             EngineHost.Step(1f / 60);
             Assert.Equal(1, opened);
             Assert.Equal(1, closed);
+            // Mode 1 with FAN and Admob both loaded: FAN alone is shown.
+            AdsController.instance.SetModeActive(1);
+            AdsFANScript.instance.isLoadedInterstitial = true;
+            BaseService._instance.ShowAds(false, false, true);
+            EngineHost.Step(1f / 60);
+            Assert.Equal(1, opened);
+            Assert.True(AdsAdmobScript.instance.isLoadedInterstitial);
         }
         finally
         {
@@ -397,7 +404,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void CachedIconIsKeptAndPathsOutsideTheDataFolderAreRefused()
+    public void CachedIconIsKeptAndFailedLoadsAndPathsOutsideTheDataFolderAreNotSaved()
     {
         Play.NewRun();
         string _data = Application.persistentDataPath;
@@ -405,6 +412,8 @@ public class ServiceTests
         FileController.SaveTextureToFile(new Texture2D(7, 7), Path.Combine(_data, "icon33.png"));
         LoadIconAds _icons = new GameObject("Icons").AddComponent<LoadIconAds>();
         _icons.SetDataLoad("33", true, HTTPControllerScript.urlRequest + "/images/icon33.png");
+        _icons.SetDataLoad("34", true, HTTPControllerScript.urlRequest + "/images/icon34.txt");
+        _icons.SetDataLoad("35", false, HTTPControllerScript.urlRequest + "/api/services/mediation");
         _icons.SetDataLoad("/../../" + Path.GetFileName(_data) + "-outside", true, HTTPControllerScript.urlRequest + "/images/icon31.png");
         Play.Until(() => _icons.routines.Count == 0, Net);
         Assert.Equal(7, FileController.LoadTextureFromFile(Path.Combine(_data, "icon33.png")).width);

@@ -193,11 +193,6 @@ namespace UnityEngine
             get { return System.Text.Encoding.UTF8.GetString(bytes); }
         }
 
-        public void LoadImageIntoTexture(Texture2D texture)
-        {
-            texture.LoadImage(bytes);
-        }
-
         public static string EscapeURL(string s)
         {
             return Uri.EscapeDataString(s);

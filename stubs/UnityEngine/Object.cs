@@ -22,6 +22,12 @@ namespace UnityEngine
             return obj is object && !obj.destroyed;
         }
 
+        // Done at once here; nothing the game destroys this way is used later in the frame.
+        public static void Destroy(Object obj)
+        {
+            DestroyImmediate(obj);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             if (!obj)
