@@ -14,10 +14,10 @@ class HTTPControllerScript
     public static void SetUrl()
     {
 		if(urlRequest == null || urlRequest == ""){
-			urlRequest = "http://gameserver.example";
+			urlRequest = GameSetting._urlServer;
 			deviceID = SystemInfo.deviceUniqueIdentifier;
-			gameID = "20";
-			modeID = "22";
+			gameID = GameSetting._gameIDServer;
+			modeID = GameSetting._modeIDServer;
 			#if UNITY_ANDROID
 			_idOS = 0;
 			#elif UNITY_IPHONE
