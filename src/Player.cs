@@ -476,7 +476,7 @@ public class Player : MonoBehaviour
     }
 
     //回傳方塊的X軸與Y軸
-    Vector3 NewPosition(SpecialItem nList)
+    Vector3 NewPosition(SpecialItem nItem)
     {
         //方塊Vector3
         Vector3 _back = Vector3.zero;
@@ -486,33 +486,33 @@ public class Player : MonoBehaviour
         float _weight = 0;
         float _RamdomPointX = 0;
         //方塊X軸不處理(方塊不動類型)
-        if (nList.ID != 6)
+        if (nItem.ID != 6)
         {
             //重置計算權重
-            for (int i = 0; i < nList.Point_X_List.Count; i++)
+            for (int i = 0; i < nItem.Point_X_List.Count; i++)
             {
                 // Only X points farther than Spacing_X_Weight from the current basket can be
                 // drawn. For example, current x -2 with spacing 1.5 keeps candidates 0, 1 and 2
                 // out of -2, -1, 0, 1, 2.
-                if (Mathf.Abs(NowBasket.transform.localPosition.x - nList.Point_X_List[i].PointNum) > Spacing_X_Weight)
+                if (Mathf.Abs(NowBasket.transform.localPosition.x - nItem.Point_X_List[i].PointNum) > Spacing_X_Weight)
                 {
-                    _weight += nList.Point_X_List[i].weight;
+                    _weight += nItem.Point_X_List[i].weight;
                 }
             }
 
             _RamdomPointX = Random.Range(0, _weight);
 
             _weight = 0;
-            for (int i = 0; i < nList.Point_X_List.Count; i++)
+            for (int i = 0; i < nItem.Point_X_List.Count; i++)
             {
-                if (Mathf.Abs(NowBasket.transform.localPosition.x - nList.Point_X_List[i].PointNum) > Spacing_X_Weight)
+                if (Mathf.Abs(NowBasket.transform.localPosition.x - nItem.Point_X_List[i].PointNum) > Spacing_X_Weight)
                 {
-                    _weight += nList.Point_X_List[i].weight;
+                    _weight += nItem.Point_X_List[i].weight;
                 }
                 // If no X point qualifies, the total is 0, nothing passes and x stays 0.
                 if (_weight > _RamdomPointX)
                 {
-                    _Point_X = nList.Point_X_List[i].PointNum;
+                    _Point_X = nItem.Point_X_List[i].PointNum;
                     break;
                 }
             }
@@ -529,28 +529,28 @@ public class Player : MonoBehaviour
         _weight = 0;
         float _RamdomPointY = 0;
         //得到新的點
-        for (int i = 0; i < nList.Point_Y_List.Count; i++)
+        for (int i = 0; i < nItem.Point_Y_List.Count; i++)
         {
             // Y points are offsets above the current basket and are capped by Spacing_Y_Weight. If
             // none qualifies, y stays 0 as an absolute value, with no offset added.
-            if(nList.Point_Y_List[i].PointNum <= Spacing_Y_Weight)
+            if(nItem.Point_Y_List[i].PointNum <= Spacing_Y_Weight)
             {
-                _weight += nList.Point_Y_List[i].weight;
+                _weight += nItem.Point_Y_List[i].weight;
             }
         }
 
         _RamdomPointY = Random.Range(0, _weight);
 
         _weight = 0;
-        for (int i = 0; i < nList.Point_Y_List.Count; i++)
+        for (int i = 0; i < nItem.Point_Y_List.Count; i++)
         {
-            if (nList.Point_Y_List[i].PointNum <= Spacing_Y_Weight)
+            if (nItem.Point_Y_List[i].PointNum <= Spacing_Y_Weight)
             {
-                _weight += nList.Point_Y_List[i].weight;
+                _weight += nItem.Point_Y_List[i].weight;
             }
             if (_weight > _RamdomPointY)
             {
-                _Point_Y = nList.Point_Y_List[i].PointNum + NowBasket.transform.localPosition.y;
+                _Point_Y = nItem.Point_Y_List[i].PointNum + NowBasket.transform.localPosition.y;
                 break;
             }
         }
@@ -694,7 +694,7 @@ public class Player : MonoBehaviour
         NextBasket.transform.localPosition = _NewPosition;
         //DoTween的動畫
         //左右來回移動,連續性動畫,單程3秒
-        Tween Temp = NextBasket.transform.DOLocalMoveX(_LocX, 3).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+        NextBasket.transform.DOLocalMoveX(_LocX, 3).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
         nMoveLine.Transverse_MoveLine(-1.5f, 1.5f);
         nMoveLine.gameObject.SetActive(true);
     }
@@ -708,7 +708,7 @@ public class Player : MonoBehaviour
         //設置DarwLine的位置
         nMoveLine.transform.localPosition = NextBasket.transform.localPosition;
         NextBasket.transform.localPosition = _NewPosition;
-        Tween Temp = NextBasket.transform.DOLocalMoveY(_LocY, 3).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+        NextBasket.transform.DOLocalMoveY(_LocY, 3).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
         nMoveLine.Longitudinal_MoveLine(-1.5f, 1.5f);
         nMoveLine.gameObject.SetActive(true);
     }
