@@ -7,10 +7,6 @@ public class ItemBallShop : MonoBehaviour {
 	public GameObject priceTag;
 	public GameObject _imgSelected;
 
-	public ItemBallShop ()
-	{
-	}
-
 	//state = 0: selected, state=1: buyed, state=2: locked
 	public void SetData (int state, Sprite _imgBall = null)
 	{

@@ -17,6 +17,6 @@ public class reviewPanel : MonoBehaviour {
 	}
     public void Close()
     {
-        gameObject.transform.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 }
